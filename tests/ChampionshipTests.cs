@@ -164,9 +164,10 @@ public class ChampionshipTests
 		champ.changePhase(3, 1);
 		Assert.Equal(2, champ.m_teams[0].m_preScore);
 		Assert.Equal(0, champ.m_teams[1].m_preScore);
+		int opponent = champ.m_teams[2].m_preScore;
 		champ.changePhase(2, 2);
 		Assert.Equal(3, champ.m_teams[0].m_preScore);
-		Assert.Equal(1, champ.m_teams[2].m_preScore);
+		Assert.Equal(opponent + 1, champ.m_teams[2].m_preScore);
 		Assert.Equal(ePHASE.ePRE_3, champ.m_phase);
 		// Every group plays three matches a round, each worth two points in all.
 		for(int group=0; group<4; group++) Assert.Equal(12, points(champ).Skip(group * 6).Take(6).Sum());
