@@ -11,24 +11,24 @@ namespace UnityEngine
 	// first one, presses keys and steps frames.
 	public static class Host
 	{
-		private static Dictionary<string, Action> s_levels = new Dictionary<string, Action>();
-		private static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
-		internal static HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
-		internal static string s_levelToLoad;
-		internal static bool s_isLoading;
+		private static Dictionary<string, Action> m_levels = new Dictionary<string, Action>();
+		private static HashSet<(Collider, Collider)> m_touching = new HashSet<(Collider, Collider)>();
+		internal static HashSet<KeyCode> m_keys = new HashSet<KeyCode>();
+		internal static string m_levelToLoad;
+		internal static bool m_isLoading;
 
 		public static bool m_isRunning;
 		public static string m_dataPath;
 
 		public static void registerLevel(string name, Action build) {
-			s_levels[name] = build;
+			m_levels[name] = build;
 		}
 
 		// Drops every object, kept ones too, and loads the first level.
 		public static void start(string firstLevel) {
-			foreach(GameObject obj in GameObject.s_objects) obj.m_isDestroyed = true;
-			GameObject.s_objects.Clear();
-			s_keys.Clear();
+			foreach(GameObject obj in GameObject.m_objects) obj.m_isDestroyed = true;
+			GameObject.m_objects.Clear();
+			m_keys.Clear();
 			Time.timeScale = 1;
 			m_isRunning = true;
 			loadLevel(firstLevel);
@@ -36,12 +36,12 @@ namespace UnityEngine
 
 		// Every live object, in the order they were made.
 		public static GameObject[] objects() {
-			return GameObject.s_objects.ToArray();
+			return GameObject.m_objects.ToArray();
 		}
 
 		// Keys pressed for the next frame only.
 		public static void press(params KeyCode[] keys) {
-			s_keys.UnionWith(keys);
+			m_keys.UnionWith(keys);
 		}
 
 		// One frame: Start for behaviours not yet started, then Update, LateUpdate, the triggers,
@@ -49,7 +49,7 @@ namespace UnityEngine
 		public static void step(float frameTime) {
 			Time.deltaTime = frameTime * Time.timeScale;
 			List<Component> behaviours = new List<Component>();
-			foreach(GameObject obj in GameObject.s_objects)
+			foreach(GameObject obj in GameObject.m_objects)
 				if(obj.activeInHierarchy) behaviours.AddRange(obj.m_components);
 
 			foreach(Component behaviour in behaviours) {
@@ -64,8 +64,8 @@ namespace UnityEngine
 				if(behaviour.m_isStarted && isActive(behaviour)) behaviour.call("LateUpdate", null);
 			stepTriggers();
 
-			s_keys.Clear();
-			if(s_levelToLoad != null) loadLevel(s_levelToLoad);
+			m_keys.Clear();
+			if(m_levelToLoad != null) loadLevel(m_levelToLoad);
 		}
 
 		private static bool isActive(Component behaviour) {
@@ -74,7 +74,7 @@ namespace UnityEngine
 
 		private static void stepTriggers() {
 			List<Collider> colliders = new List<Collider>();
-			foreach(GameObject obj in GameObject.s_objects)
+			foreach(GameObject obj in GameObject.m_objects)
 				if(obj.activeInHierarchy && obj.GetComponent<Collider>()) colliders.Add(obj.GetComponent<Collider>());
 
 			foreach(Collider trigger in colliders) {
@@ -83,9 +83,9 @@ namespace UnityEngine
 					if(other == trigger) continue;
 					string message = null;
 					if(trigger.overlaps(other)) {
-						if(s_touching.Add((trigger, other))) message = "OnTriggerEnter";
+						if(m_touching.Add((trigger, other))) message = "OnTriggerEnter";
 					}
-					else if(s_touching.Remove((trigger, other))) message = "OnTriggerExit";
+					else if(m_touching.Remove((trigger, other))) message = "OnTriggerExit";
 					if(message == null) continue;
 					trigger.gameObject.SendMessage(message, other);
 					other.gameObject.SendMessage(message, trigger);
@@ -95,18 +95,18 @@ namespace UnityEngine
 
 		// Destroys what DontDestroyOnLoad did not keep, builds the level, then wakes it.
 		private static void loadLevel(string name) {
-			s_levelToLoad = null;
-			foreach(GameObject obj in GameObject.s_objects.ToArray()) {
+			m_levelToLoad = null;
+			foreach(GameObject obj in GameObject.m_objects.ToArray()) {
 				if(obj.root().m_isKept) continue;
 				obj.m_isDestroyed = true;
-				GameObject.s_objects.Remove(obj);
+				GameObject.m_objects.Remove(obj);
 			}
-			s_touching.Clear();
+			m_touching.Clear();
 
-			s_isLoading = true;
-			s_levels[name]();
-			s_isLoading = false;
-			foreach(GameObject obj in GameObject.s_objects.ToArray())
+			m_isLoading = true;
+			m_levels[name]();
+			m_isLoading = false;
+			foreach(GameObject obj in GameObject.m_objects.ToArray())
 				obj.awakeTree();
 		}
 	}
@@ -114,7 +114,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		// A blank 1x1 PNG: there is no renderer to take a real screenshot.
-		private static readonly byte[] s_blankPng = {
+		private static readonly byte[] m_blankPng = {
 			0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0x00, 0x00, 0x00, 0x0D, 0x49, 0x48, 0x44, 0x52,
 			0x00, 0x00, 0x00, 0x01, 0x00, 0x00, 0x00, 0x01, 0x08, 0x00, 0x00, 0x00, 0x00, 0x3A, 0x7E, 0x9B,
 			0x55, 0x00, 0x00, 0x00, 0x0A, 0x49, 0x44, 0x41, 0x54, 0x78, 0x9C, 0x63, 0x60, 0x00, 0x00, 0x00,
@@ -127,17 +127,17 @@ namespace UnityEngine
 
 		// Takes effect at the end of the frame.
 		public static void LoadLevel(string name) {
-			Host.s_levelToLoad = name;
+			Host.m_levelToLoad = name;
 		}
 
 		public static void Quit() {
-			foreach(GameObject obj in GameObject.s_objects.ToArray())
+			foreach(GameObject obj in GameObject.m_objects.ToArray())
 				obj.SendMessage("OnApplicationQuit");
 			Host.m_isRunning = false;
 		}
 
 		public static void CaptureScreenshot(string filename) {
-			File.WriteAllBytes(filename, s_blankPng);
+			File.WriteAllBytes(filename, m_blankPng);
 		}
 	}
 
@@ -155,15 +155,15 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool anyKey {
-			get { return Host.s_keys.Count > 0; }
+			get { return Host.m_keys.Count > 0; }
 		}
 
 		public static bool GetKey(KeyCode key) {
-			return Host.s_keys.Contains(key);
+			return Host.m_keys.Contains(key);
 		}
 
 		public static bool GetKeyDown(KeyCode key) {
-			return Host.s_keys.Contains(key);
+			return Host.m_keys.Contains(key);
 		}
 	}
 
@@ -174,11 +174,11 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random s_random = new System.Random();
+		private static System.Random m_random = new System.Random();
 
 		// The upper bound is excluded.
 		public static int Range(int min, int max) {
-			return min < max ? s_random.Next(min, max) : min;
+			return min < max ? m_random.Next(min, max) : min;
 		}
 	}
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type type) {
-			foreach(GameObject obj in GameObject.s_objects) {
+			foreach(GameObject obj in GameObject.m_objects) {
 				if(!obj.activeInHierarchy) continue;
 				foreach(Component component in obj.m_components)
 					if(type.IsInstanceOfType(component)) return component;
@@ -39,7 +39,7 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		internal static List<GameObject> s_objects = new List<GameObject>();
+		internal static List<GameObject> m_objects = new List<GameObject>();
 
 		internal List<Component> m_components = new List<Component>();
 		internal bool m_isKept;
@@ -52,7 +52,7 @@ namespace UnityEngine
 			transform = new Transform();
 			transform.gameObject = this;
 			m_components.Add(transform);
-			s_objects.Add(this);
+			m_objects.Add(this);
 		}
 
 		public bool activeInHierarchy {
@@ -63,7 +63,7 @@ namespace UnityEngine
 			T component = new T();
 			component.gameObject = this;
 			m_components.Add(component);
-			if(activeInHierarchy && !Host.s_isLoading) component.awake();
+			if(activeInHierarchy && !Host.m_isLoading) component.awake();
 			return component;
 		}
 
@@ -75,12 +75,12 @@ namespace UnityEngine
 
 		public void SetActive(bool value) {
 			m_isActiveSelf = value;
-			if(value && !Host.s_isLoading) awakeTree();
+			if(value && !Host.m_isLoading) awakeTree();
 		}
 
 		// The first active object with that name.
 		public static GameObject Find(string name) {
-			foreach(GameObject obj in s_objects)
+			foreach(GameObject obj in m_objects)
 				if(obj.name == name && obj.activeInHierarchy) return obj;
 			return null;
 		}
@@ -110,7 +110,7 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		private static Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+		private static Dictionary<(Type, string), MethodInfo> m_methods = new Dictionary<(Type, string), MethodInfo>();
 
 		internal bool m_isAwake;
 		internal bool m_isStarted;
@@ -147,10 +147,10 @@ namespace UnityEngine
 		// Calls the named method, private ones included, with the value when it takes one.
 		internal void call(string methodName, object value) {
 			MethodInfo method;
-			if(!s_methods.TryGetValue((GetType(), methodName), out method)) {
+			if(!m_methods.TryGetValue((GetType(), methodName), out method)) {
 				method = Array.Find(GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic),
 					m => m.Name == methodName && m.GetParameters().Length <= 1);
-				s_methods[(GetType(), methodName)] = method;
+				m_methods[(GetType(), methodName)] = method;
 			}
 			if(method == null) return;
 			try {
