@@ -68,7 +68,7 @@ public static class Program
 	}
 
 	private static string show() {
-		StringBuilder res = new StringBuilder();
+		StringBuilder res = new StringBuilder("cursor: " + (Screen.showCursor ? "shown" : "hidden") + "\n");
 		foreach(GameObject obj in Host.objects()) {
 			if(!obj.activeInHierarchy) continue;
 			string path = obj.name;

@@ -136,6 +136,7 @@ public class cGameUI : MonoBehaviour
     private void showEndGameWindow()
     {
         m_winStats.SetActive(true);
+        Screen.showCursor                           = true;
         
         Transform winIcon                           = m_winStats.transform.Find("Center/Win/t_victory");
         Transform looseIcon                         = m_winStats.transform.Find("Center/Win/t_Fail");

@@ -54,8 +54,9 @@ public class cTeamSlider : MonoBehaviour {
 		
 		// avoid identical
 		if(m_pair && m_pair.m_teamIndex == m_teamIndex) {
-			// Takes one more step in the same direction to skip the paired slider's team.
-			scroll(dir);
+			// Takes one more step in the same direction, or forward when none is given, to skip the
+			// paired slider's team.
+			scroll(dir != 0 ? dir : 1);
 		}
 	}
 

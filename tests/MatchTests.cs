@@ -52,6 +52,7 @@ public class MatchTests
 		inGame.scorerTime.m_timeMatch = 5395;
 		Play.run("wait 2");
 		Assert.True(inGame.m_isMatchOver);
+		Assert.True(Screen.showCursor);
 		Assert.Equal(Play.flag(cGlobal.getTeam(0)), Play.shown("UI/Stats/Center/Win/flag2"));
 		Assert.Equal(Play.flag(cGlobal.getTeam(1)), Play.shown("UI/Stats/Center/Win/flag1"));
 		Assert.Equal("2 : 0", Play.shown("UI/Stats/Center/Win/Label_count"));

@@ -59,6 +59,11 @@ public class MenuTests
 			}
 		}
 		Assert.Equal(other, Play.team(TEAM2));
+		// Showing again a team that the pair holds moves on.
+		cTeamSlider slider = GameObject.Find("Menu").transform.Find("Single/Center/Win/SelectTeam1").GetComponent<cTeamSlider>();
+		slider.m_teamIndex = other;
+		slider.scroll(0);
+		Assert.Equal((other + 1) % 78, Play.team(TEAM1));
 	}
 
 	[Fact]
