@@ -11,7 +11,7 @@ public class cChampionshipMenu : MonoBehaviour
     public GameObject m_windowChampDone;
     public GameObject m_windowRoot;
 
-    private cMainMenu m_mainMenu1;
+    private cMainMenu m_mainMenu;
 
 
 	private void Start() {
@@ -19,9 +19,9 @@ public class cChampionshipMenu : MonoBehaviour
 	}
 
     private cMainMenu getMainMenu() {
-        if(m_mainMenu1 == null)
-            m_mainMenu1 = GetComponent<cMainMenu>();
-        return m_mainMenu1;
+        if(m_mainMenu == null)
+            m_mainMenu = GetComponent<cMainMenu>();
+        return m_mainMenu;
     }
 
     #region Events
