@@ -28,16 +28,14 @@ public class Camera_Game : MonoBehaviour {
 		// Follows the loose ball, or the player who holds it.
 		if(!sphere.owner){
 			//We calcolate the target update
-			Vector3 t = new Vector3();
-			t = sphere.transform.position;
+			Vector3 t = sphere.transform.position;
 			t.y = target.y;
 			t.x = target.x;
 			target = t;
 		}
 		else {
 			//We calcolate the target update
-			Vector3 t = new Vector3();
-			t = sphere.owner.transform.position;
+			Vector3 t = sphere.owner.transform.position;
 			t.y = target.y;
 			t.x = target.x;
 			target = t;

@@ -23,7 +23,6 @@ public class ScorerTimeHUD : MonoBehaviour {
 		minutes = ts/6000;
 		seconds = (ts%6000)/100;
 		
-		string ret = string.Format("{0:00}:{1:00}", minutes, seconds);
-		GetComponent<Text>().text = ret;
+		GetComponent<Text>().text = string.Format("{0:00}:{1:00}", minutes, seconds);
 	}
 }

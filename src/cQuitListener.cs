@@ -11,7 +11,5 @@ public class cQuitListener : MonoBehaviour {
 
 	void OnApplicationQuit() {
 		cGlobal.saveGame();
-		
-		string url = "http://www.teldenor.com/stats/basketball-world.html";
 	}
 }

@@ -27,8 +27,7 @@ public class cTimeSlider : MonoBehaviour {
 
 	float sliderValueFromMatchDuration(float duration) {
 		// 10 min is the min, so we lower it
-		float v = (duration-10)/80f;
-		return v;
+		return (duration-10)/80f;
 	}
 	
 	// 10->90 mins
