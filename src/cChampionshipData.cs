@@ -77,7 +77,7 @@ public class cChampionshipData
 
         // In the preliminary round the opponent's slot equals the phase value, so ePRE_3 (3) gives
         // slot 3.
-        if((int)m_phase <= (int)ePHASE.ePRE_5) {
+        if(m_phase <= ePHASE.ePRE_5) {
             cGlobal.setTeam(1, m_teams[(int)m_phase].m_flagIndex);
         }
         else if(m_phase == ePHASE.eQUAD_FINAL)          //стадия 1/4
@@ -105,7 +105,7 @@ public class cChampionshipData
     /// </summary>
     public void changePhase(int playerScore, int aiScore) //сменить стадию
     {
-        if((int)m_phase <= (int)ePHASE.ePRE_5)          // предварительный этап
+        if(m_phase <= ePHASE.ePRE_5)          // предварительный этап
         {
             //Первоначальный матч юзера
             applyPreScores(0, (int)m_phase, playerScore, aiScore);
@@ -146,7 +146,7 @@ public class cChampionshipData
                     m_result = eRESULT.eLOSE;
             }
 
-            m_phase = (ePHASE)((int)m_phase + 1);
+            m_phase = m_phase + 1;
         }
         else if(m_phase == ePHASE.eQUAD_FINAL)                                      //стадия 1/4
         {
@@ -163,7 +163,7 @@ public class cChampionshipData
             if(!m_teams[0].m_isPassToHalfFinal)
                 m_result = eRESULT.eLOSE;
             
-            m_phase = (ePHASE)((int)m_phase + 1);
+            m_phase = m_phase + 1;
         }
         else if(m_phase == ePHASE.eHALF_FINAL)      //полуфинал
         {
@@ -174,7 +174,7 @@ public class cChampionshipData
             if(!m_teams[0].m_isPassToFinal)
                 m_result = eRESULT.eLOSE;
 
-            m_phase = (ePHASE)((int)m_phase + 1);
+            m_phase = m_phase + 1;
         }
         else if(m_phase == ePHASE.eFINAL)           //ФИНАЛ
         {
