@@ -11,7 +11,7 @@ public class cGlobal
 
 	private static int[]    m_teams = null;
     /// <summary>
-    /// A value of 0 means not yet set. getTimeScale then falls back to a 20s match.
+    /// A value of 0 means not yet set. getTimeScale then falls back to a 20-minute match.
     /// </summary>
     private static float    m_timeScale;
     public static int       m_curRound = 1;
@@ -44,12 +44,10 @@ public class cGlobal
 	}
 
 	public static void setRandomTeams()	{
-        // This uses its own constant 78 rather than m_numTeams.
-        int numTeams            = 78;
-        int team1               = Random.Range(0, numTeams);
+        int team1               = Random.Range(0, m_numTeams);
         int team2               = team1;
         while(team1 == team2) {
-            team2               = Random.Range(0, numTeams);
+            team2               = Random.Range(0, m_numTeams);
         }
         m_teams = new int[]{team1, team2};
 	}
@@ -62,7 +60,7 @@ public class cGlobal
     }
 
     public static void setTimeScaleFromMatchDuration(float matchDuration) {
-        // Match time is 90 units. A 20s match gives a scale of 4.5, and getMatchDuration gives
+        // Match time is 90 units. A 20-minute match gives a scale of 4.5, and getMatchDuration gives
         // 90/4.5 = 20.
         m_timeScale         = 90 / matchDuration;
     }
